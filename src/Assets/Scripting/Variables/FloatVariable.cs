@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Assets.Scripting.Variables
+{
+    [CreateAssetMenu(menuName = "Variables/FloatVariable")]
+    public class FloatVariable : ScriptableObject
+    {
+        public float Value;
+    }
+}

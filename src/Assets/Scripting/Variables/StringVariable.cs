@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Assets.Scripting.Variables
+{
+    [CreateAssetMenu(menuName = "Variables/StringVariable")]
+    public class StringVariable : ScriptableObject
+    {
+        public string Value;
+    }
+}
