@@ -44,11 +44,15 @@ public class CharacterControler : MonoBehaviour
         {
             Debug.Log(name + " character died.");
             GameState.SetGameOver();
+            PlayDeath();
+            StartCoroutine(Death());
         }
         else if(source.GetComponent<CharacterKiller>() != null)
         {
             Debug.Log(name + " character killed by " + source.name);
             GameState.SetGameOver();
+            PlayDeath();
+            StartCoroutine(Death());
         }
     }
 

@@ -9,12 +9,16 @@ using Xunit;
 /// </summary>
 public static class Play
 {
-    public static Level Start(string scene = "Level1")
+    /// <summary>
+    /// build adds objects to the loaded scene before their first Awake and Start.
+    /// </summary>
+    public static Level Start(System.Action<Level> build = null, string scene = "Level1")
     {
         Engine.Reset();
         Level level = new Level();
         SceneManager.LoadScene(scene);
         Engine.Frame();
+        build?.Invoke(level);
         Engine.Frame();
         return level;
     }
