@@ -111,11 +111,13 @@ public class GameManagement : MonoBehaviour
         foreach (var item in stepOnTriggersBySequence)
         {
             item.sequence.currentSequence = string.Empty;
+            item.sequence.locked = false;
         }
 
         foreach (var item in stepOnTriggersSequence)
         {
             item.targetSequence.currentSequence = string.Empty;
+            item.targetSequence.locked = false;
         }
 
         foreach (var item in tileActions)

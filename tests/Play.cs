@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.Tilemaps;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -21,6 +22,29 @@ public static class Play
         build?.Invoke(level);
         Engine.Frame();
         return level;
+    }
+
+    /// <summary>
+    /// A Grid tagged "Grid" holding one Tilemap with that name.
+    /// </summary>
+    public static Tilemap Tilemap(string name)
+    {
+        GameObject grid = new GameObject("Grid") { tag = "Grid" };
+        grid.AddComponent<Grid>();
+        return Level.Child(grid, name).AddComponent<Tilemap>();
+    }
+
+    /// <summary>
+    /// Delivers a trigger contact, as Unity's physics would when the character steps on the pad.
+    /// </summary>
+    public static void Enter(Component pad, Component character)
+    {
+        pad.gameObject.SendMessage("OnTriggerEnter2D", character.GetComponent<Collider2D>());
+    }
+
+    public static void Exit(Component pad, Component character)
+    {
+        pad.gameObject.SendMessage("OnTriggerExit2D", character.GetComponent<Collider2D>());
     }
 
     public static void Tap(KeyCode key)
