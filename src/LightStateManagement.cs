@@ -52,6 +52,8 @@ public class LightStateManagement : MonoBehaviour {
             lightsSnoozed = true;
             TurnOffTheLights.Value = false;
             lightMemory = Character1LightState.Value;
+            Character1LightState.Value = false;
+            Character2LightState.Value = false;
             StartCoroutine(SpawnArrows());
         }
 

@@ -1,6 +1,7 @@
 using Assets.Scripting.Variables;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Experimental.Rendering.Universal;
 using Xunit;
 
 public class CharacterTests
@@ -24,5 +25,23 @@ public class CharacterTests
         Assert.Same(level.PlayerOne.deathClip, audioOne.played.Last());
         Engine.Run(0.5f);
         Assert.True(level.PlayerOne.transform.position.y < 1f);
+    }
+
+    [Fact]
+    public void LightsOutDimsBothForASecondThenGivesTheLightBack()
+    {
+        Level level = Play.Start();
+        GameObject light = level.PlayerOne.GetComponentInChildren<Light2D>().gameObject;
+
+        level.TurnOffTheLights.Value = true;
+        Engine.Run(0.5f);
+        Assert.False(level.LightOne.Value);
+        Assert.False(level.LightTwo.Value);
+        Assert.False(light.activeSelf);
+
+        Engine.Run(0.6f);
+        Assert.True(level.LightOne.Value);
+        Assert.False(level.LightTwo.Value);
+        Assert.True(light.activeSelf);
     }
 }
