@@ -44,4 +44,112 @@ public class CharacterTests
         Assert.False(level.LightTwo.Value);
         Assert.True(light.activeSelf);
     }
+
+    [Fact]
+    public void KeysPushBodiesAndFeedAnimatorAndSteps()
+    {
+        Level level = Play.Start();
+        Animator animOne = level.PlayerOne.GetComponentInChildren<Animator>();
+        Engine.Press(KeyCode.D);
+        Engine.Press(KeyCode.UpArrow);
+        Engine.Run(1.2f);
+
+        Assert.True(level.PlayerOne.transform.position.x > 1f);
+        Assert.Equal(0.5f, level.PlayerOne.transform.position.y);
+        Assert.True(level.PlayerTwo.transform.position.y > 3f);
+        Assert.Equal(0.5f, level.PlayerTwo.transform.position.x);
+        Assert.Equal(1f, animOne.GetFloat("Horizontal"));
+        Assert.Equal(0f, animOne.GetFloat("Vertical"));
+        Assert.False(animOne.GetBool("Idle"));
+        Assert.False(animOne.GetBool("Dark"));
+        Assert.True(level.PlayerTwo.GetComponentInChildren<Animator>().GetBool("Dark"));
+        Assert.Equal(2, level.PlayerOne.GetComponent<AudioSource>().played.Count);
+    }
+
+    [Fact]
+    public void SinglePlayerMovesOnlyTheLitCharacterOnEitherKeys()
+    {
+        Level level = Play.Start(scene: "Level1_SP");
+        Engine.Press(KeyCode.UpArrow);
+        Engine.Run(0.5f);
+
+        Assert.True(level.PlayerOne.transform.position.y > 0.6f);
+        Assert.Equal(2.5f, level.PlayerTwo.transform.position.y);
+    }
+
+    [Fact]
+    public void LightKeysPassTheLightAndSwapMaterials()
+    {
+        GameObject lightOne = null;
+        GameObject lightTwo = null;
+        Level level = Play.Start(l =>
+        {
+            lightOne = l.PlayerOne.GetComponentInChildren<Light2D>().gameObject;
+            lightTwo = l.PlayerTwo.GetComponentInChildren<Light2D>().gameObject;
+        });
+        SpriteRenderer spriteOne = level.PlayerOne.GetComponentInChildren<SpriteRenderer>();
+        SpriteRenderer spriteTwo = level.PlayerTwo.GetComponentInChildren<SpriteRenderer>();
+        Assert.Same(level.Unlit, spriteTwo.material);
+        Assert.False(lightTwo.activeSelf);
+
+        Play.Tap(KeyCode.E);
+        Engine.Frame();
+        Assert.False(level.LightOne.Value);
+        Assert.True(level.LightTwo.Value);
+        Assert.Same(level.Unlit, spriteOne.material);
+        Assert.Same(level.Lit, spriteTwo.material);
+        Assert.False(lightOne.activeSelf);
+        Assert.True(lightTwo.activeSelf);
+
+        Play.Tap(KeyCode.RightControl);
+        Engine.Frame();
+        Assert.True(level.LightOne.Value);
+        Assert.False(level.LightTwo.Value);
+        Assert.Same(level.Lit, spriteOne.material);
+    }
+
+    [Fact]
+    public void EqualLightStatesAtStartGiveTheLightToCharacterOne()
+    {
+        Level level = Play.Start(l => l.PlayerTwo.startsWithLight = true);
+
+        Assert.True(level.LightOne.Value);
+        Assert.False(level.LightTwo.Value);
+        Assert.Contains("Warning: LightStateManagement LighState BoolVariables Identical!", Engine.log);
+    }
+
+    [Fact]
+    public void KillerDimsAndEndsTheGameForCharactersOnly()
+    {
+        Level level = Play.Start();
+        GameObject rock = new GameObject("Rock");
+        rock.AddComponent<CircleCollider2D>();
+        Play.Enter(level.Killer, rock.transform);
+        Assert.Equal(GameStateEnum.Running, level.GameState.Value);
+        Assert.False(level.TurnOffTheLights.Value);
+
+        Play.Enter(level.Killer, level.PlayerTwo);
+        Assert.Equal(GameStateEnum.Ended, level.GameState.Value);
+        Assert.True(level.TurnOffTheLights.Value);
+        Assert.Same(level.PlayerTwo.deathClip, level.PlayerTwo.GetComponent<AudioSource>().played.Last());
+    }
+
+    [Fact]
+    public void DeathMonitorSnapsAlongTheLargerAxisTieVerticalFlooringNegatives()
+    {
+        Level level = Play.Start();
+        Transform player = level.PlayerOne.transform;
+
+        foreach (var (hit, expected) in new[]
+        {
+            (new Vector2(-0.9f, 0.3f), new Vector3(-0.5f, 0.5f, 0)),
+            (new Vector2(0.2f, -0.6f), new Vector3(-0.5f, -0.5f, 0)),
+            (new Vector2(0.4f, 0.4f), new Vector3(-0.5f, 0.5f, 0)),
+        })
+        {
+            level.PlayerOne.deathMonitor.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(new GameObject("Wall"), (Vector2)player.position + hit));
+            Assert.Equal(expected, player.position);
+        }
+        Assert.Equal(GameStateEnum.Running, level.GameState.Value);
+    }
 }
