@@ -84,11 +84,6 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip)
         {
-            if (clip == null)
-            {
-                Debug.LogError("PlayOneShot was called with a null AudioClip.");
-                return;
-            }
             played.Add(clip);
             playingUntil = Time.time + clip.length;
         }
