@@ -25,7 +25,6 @@ public class Level
     public MainMenuManager Menu;
     public GameManagement Game;
     public MonsterManagement Monster;
-    public LightStateManagement Lights;
     public AudioMisc Audio;
     public CharacterControler PlayerOne;
     public CharacterControler PlayerTwo;
@@ -72,10 +71,10 @@ public class Level
         Monster.GameState = GameState;
         Monster.monsterAttackClip = Clip("Attack");
 
-        Lights = new GameObject("LightStateManagement").AddComponent<LightStateManagement>();
-        Lights.Character1LightState = LightOne;
-        Lights.Character2LightState = LightTwo;
-        Lights.TurnOffTheLights = TurnOffTheLights;
+        LightStateManagement lights = new GameObject("LightStateManagement").AddComponent<LightStateManagement>();
+        lights.Character1LightState = LightOne;
+        lights.Character2LightState = LightTwo;
+        lights.TurnOffTheLights = TurnOffTheLights;
 
         TimeManagement time = new GameObject("TimeManagement").AddComponent<TimeManagement>();
         time.timeAsString = TimeLeft;
