@@ -88,7 +88,7 @@ public class MonsterManagement : MonoBehaviour
         {
             characterFloatLeaving.Value -= SpeedLeaving;
         }
-        else if (characterFloatComing.Value < MaxValue)
+        else if (characterFloatComing.Value <= MaxValue)
         {
             // Steps are per frame, not per second: from 0 at 0.005 per frame it takes 900 frames
             // to reach 4.5.
@@ -110,8 +110,8 @@ public class MonsterManagement : MonoBehaviour
 
         lastActivePlayer = activePlayer;
 
-        // Death needs the value past MaxValue; because growth stops once it reaches MaxValue, that
-        // happens only when a step jumps over it.
+        // Death needs the value past MaxValue; growth goes on while the value is at or below it,
+        // so a step that lands on MaxValue is followed by one that passes it.
         if (characterFloatComing.Value > MaxValue)
         {
             Debug.Log("Monster killed somebody.");

@@ -33,16 +33,19 @@ public class SceneryTests
     }
 
     [Fact]
-    public void MonsterPassingMaxValueEndsTheGame()
+    public void MonsterPassingMaxValueEndsTheGameAlsoAfterLandingOnIt()
     {
-        Level level = Play.Start(l =>
+        foreach (float speed in new[] { 0.3f, 0.25f })
         {
-            l.Monster.SpeedComing = 0.3f;
-            l.Monster.MaxValue = 0.5f;
-        });
-        Assert.Equal(GameStateEnum.Running, level.GameState.Value);
-        Engine.Frame();
-        Assert.Equal(GameStateEnum.Ended, level.GameState.Value);
+            Level level = Play.Start(l =>
+            {
+                l.Monster.SpeedComing = speed;
+                l.Monster.MaxValue = 0.5f;
+            });
+            Assert.Equal(GameStateEnum.Running, level.GameState.Value);
+            Engine.Run(0.05f);
+            Assert.Equal(GameStateEnum.Ended, level.GameState.Value);
+        }
     }
 
     [Fact]
