@@ -25,14 +25,18 @@ public class TimeManagement : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // The stopwatch stands still while the game is not running, so paused time does not count.
         if (!gameState.isRunning())
+        {
+            timer.Stop();
             return;
+        }
+        timer.Start();
 
         TimeSpan timeElapsed = timer.Elapsed;
         // Shown as minutes and seconds, for example 5 minutes less 1:20 elapsed shows 03:40.
         TimeSpan timerCountdown = gameLength - timeElapsed;
         timeAsString.Value = timerCountdown.ToString(@"mm\:ss");
-        // The stopwatch keeps running while the game is paused, so paused time still counts.
         if(timeElapsed > gameLength)
         {
             timer.Stop();

@@ -1,6 +1,7 @@
 using Assets.Scripting.Variables;
 using System;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Tilemaps;
@@ -115,12 +116,19 @@ public class LevelTests
     }
 
     [Fact]
-    public void CountdownWritesTimeLeftAndEndsTheGame()
+    public void CountdownWritesTimeLeftStandsStillWhilePausedAndEndsTheGame()
     {
         Level level = Play.Start();
         Assert.Equal("04:59", level.TimeLeft.Value);
 
-        UnityEngine.Object.FindObjectsOfType<TimeManagement>().Single().gameLength = TimeSpan.Zero;
+        TimeManagement time = UnityEngine.Object.FindObjectsOfType<TimeManagement>().Single();
+        time.gameLength = TimeSpan.FromSeconds(0.5);
+        Play.Tap(KeyCode.Escape);
+        Thread.Sleep(700);
+        Play.Tap(KeyCode.Escape);
+        Assert.Equal(GameStateEnum.Running, level.GameState.Value);
+
+        time.gameLength = TimeSpan.Zero;
         Engine.Frame();
         Assert.Equal(GameStateEnum.Ended, level.GameState.Value);
     }
