@@ -42,6 +42,10 @@ public class ArrowSpawner : MonoBehaviour, IActionable
     private void Start()
     {
         active = activeOnStart;
+        if (activeOnStart)
+        {
+            Trigger(null);
+        }
     }
 
     void Update()

@@ -207,5 +207,12 @@ public class TriggerTests
         spawner.UnTrigger(null);
         Engine.Run(1f);
         Assert.Equal(2, Spawned());
+
+        ArrowSpawner onStart = new GameObject("OnStart").AddComponent<ArrowSpawner>();
+        onStart.GameState = level.GameState;
+        onStart.prefab = spawner.prefab;
+        onStart.activeOnStart = true;
+        Engine.Run(2.1f);
+        Assert.Equal(3, Spawned());
     }
 }
