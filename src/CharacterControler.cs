@@ -204,8 +204,9 @@ public class CharacterControler : MonoBehaviour
         movement = new Vector2(x, y);
 
         // A force, not a position change, so the character speeds up while a key is held, as far
-        // as the rigidbody's drag allows.
-        rigidBody.AddForce(movement * speed);
+        // as the rigidbody's drag allows. Each frame adds its share of a physics step, so the push
+        // is the same at any frame rate.
+        rigidBody.AddForce(movement * speed * (Time.deltaTime / Time.fixedDeltaTime));
         return (movement * speed).magnitude > .2;
     }
 
@@ -265,7 +266,7 @@ public class CharacterControler : MonoBehaviour
         // Pulls the body down for as long as the game is not running.
         while (!GameState.isRunning())
         {
-            rigidBody.AddForce(Vector2.down * speed * 10f);
+            rigidBody.AddForce(Vector2.down * speed * 10f * (Time.deltaTime / Time.fixedDeltaTime));
             yield return null;
         }
     }

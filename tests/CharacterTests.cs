@@ -25,6 +25,13 @@ public class CharacterTests
         Assert.Same(level.PlayerOne.deathClip, audioOne.played.Last());
         Engine.Run(0.5f);
         Assert.True(level.PlayerOne.transform.position.y < 1f);
+
+        float fall = level.PlayerOne.transform.position.y;
+        Level faster = Play.Start();
+        Time.deltaTime = 1f / 120f;
+        faster.PlayerOne.deathMonitor.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(new GameObject("Death"), new Vector2(0.5f, 1.5f)));
+        Engine.Run(0.5f);
+        Assert.InRange(faster.PlayerOne.transform.position.y, fall - 0.25f, fall + 0.25f);
     }
 
     [Fact]
@@ -64,6 +71,13 @@ public class CharacterTests
         Assert.False(animOne.GetBool("Dark"));
         Assert.True(level.PlayerTwo.GetComponentInChildren<Animator>().GetBool("Dark"));
         Assert.Equal(2, level.PlayerOne.GetComponent<AudioSource>().played.Count);
+
+        float distance = level.PlayerOne.transform.position.x;
+        Level faster = Play.Start();
+        Time.deltaTime = 1f / 120f;
+        Engine.Press(KeyCode.D);
+        Engine.Run(1.2f);
+        Assert.InRange(faster.PlayerOne.transform.position.x, distance - 0.1f, distance + 0.1f);
     }
 
     [Fact]

@@ -22,7 +22,7 @@ namespace UnityEngine
         private static int frameCount;
 
         /// <summary>
-        /// Destroys the scene and forgets time, keys, the log and the scene handlers.
+        /// Destroys the scene and forgets time, the frame rate, keys, the log and the scene handlers.
         /// </summary>
         public static void Reset()
         {
@@ -31,6 +31,7 @@ namespace UnityEngine
             log.Clear();
             quit = false;
             now = fixedLag = Time.time = 0;
+            Time.deltaTime = 1f / 60f;
             frameCount = 0;
             Input.Reset();
             SceneManager.Reset();
@@ -209,10 +210,10 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
 
-        public static float deltaTime
-        {
-            get { return 1f / 60f; }
-        }
+        /// <summary>
+        /// 60 frames a second unless the host sets another frame rate.
+        /// </summary>
+        public static float deltaTime { get; set; } = 1f / 60f;
 
         public static float fixedDeltaTime
         {
