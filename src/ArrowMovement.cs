@@ -28,8 +28,8 @@ public class ArrowMovement : MonoBehaviour
 
         if (distanceTraveled >= distanceTraveledToDeath)
         {
-            // Removes only this script and hides the object, which stays in the scene.
-            Destroy(this);
+            // Hides the arrow at once; it leaves the scene at the end of the frame.
+            Destroy(gameObject);
             gameObject.SetActive(false);
         }
     }
@@ -39,7 +39,7 @@ public class ArrowMovement : MonoBehaviour
     /// </summary>
     void OnTriggerEnter2D(Collider2D col)
     {
-        Destroy(this);
+        Destroy(gameObject);
         gameObject.SetActive(false);
     }
 }
