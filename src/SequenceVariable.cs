@@ -40,9 +40,8 @@ public class SequenceVariable : ScriptableObject
         {
             this.currentSequence = string.Empty;
         }
-        if (targetSequence.Equals(currentSequence))
+        if (lockOnWin && targetSequence.Equals(currentSequence))
         {
-            // Locks on completion whatever lockOnWin holds.
             this.locked = true;
         }
 
