@@ -17,13 +17,15 @@ public class TransformPositionAverage : MonoBehaviour
 
     void Update()
     {
+        if (TargetTransforms.Length == 0)
+            return;
+
         Vector3 position = Vector3.zero;
         foreach (var eachTranform in TargetTransforms)
         {
             position += eachTranform.position;
         }
-        // Example: targets at y=2 and y=6 give y=4. An empty array divides by zero and yields NaN
-        // components.
+        // Example: targets at y=2 and y=6 give y=4.
         position /= TargetTransforms.Length;
         Vector3 currentPosition = transform.position;
         if (!lockX)
