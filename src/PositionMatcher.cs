@@ -20,8 +20,9 @@ public class PositionMatcher : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Includes this transform at index 0, which the loop in Update skips.
-        childTransforms = transform.GetComponentsInChildren<Transform>();
+        // Includes this transform at index 0, which the loop in Update skips, and the direct
+        // children, which carry their own children along.
+        childTransforms = transform.GetComponentsInChildren<Transform>().Where(x => x == transform || x.parent == transform).ToArray();
         childDefaultLocalPositions = childTransforms.Select(x => x.localPosition).ToArray();
     }
 
