@@ -34,12 +34,12 @@ public class GameManagement : MonoBehaviour
         lastCheckpointOne.Value = firstCheckpointOne.position;
         lastCheckpointTwo.Value = firstCheckpointTwo.position;
 
-        if (!(bool)GameObject.FindGameObjectWithTag("PlayerOne") || !GameObject.FindGameObjectWithTag("PlayerOne").TryGetComponent(out playerOne))
+        if (!GameObject.FindGameObjectWithTag("PlayerOne") || !GameObject.FindGameObjectWithTag("PlayerOne").TryGetComponent(out playerOne))
         {
             Debug.LogError(name + " Player One missing!");
         }
 
-        if (!(bool)GameObject.FindGameObjectWithTag("PlayerTwo") || !GameObject.FindGameObjectWithTag("PlayerTwo").TryGetComponent(out playerTwo))
+        if (!GameObject.FindGameObjectWithTag("PlayerTwo") || !GameObject.FindGameObjectWithTag("PlayerTwo").TryGetComponent(out playerTwo))
         {
             Debug.LogError(name + " Player Two missing!");
         }
