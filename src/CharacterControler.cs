@@ -121,8 +121,7 @@ public class CharacterControler : MonoBehaviour
     {
         // Floors to the cell and adds half a unit, for example (2.3, 1.8) moved right becomes
         // (3.5, 1.5), the centre of the next cell.
-        Vector3 newPos = (transform.position + direction).ToGrid() + new Vector3(0.5f, 0.5f, 0);
-        transform.position = newPos;
+        transform.position = (transform.position + direction).ToGrid() + new Vector3(0.5f, 0.5f, 0);
     }
 
     // Update is called once per frame

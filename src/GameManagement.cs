@@ -144,9 +144,7 @@ public class GameManagement : MonoBehaviour
 
     IEnumerator RestartDelayed()
     {
-        WaitForSeconds wait = new WaitForSeconds(.5f);
-
-        yield return wait;
+        yield return new WaitForSeconds(.5f);
         Restart();
     }
 
