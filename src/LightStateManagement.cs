@@ -54,7 +54,7 @@ public class LightStateManagement : MonoBehaviour {
             lightMemory = Character1LightState.Value;
             Character1LightState.Value = false;
             Character2LightState.Value = false;
-            StartCoroutine(SpawnArrows());
+            StartCoroutine(RestoreLightsAfterASecond());
         }
 
         else if (Char1LightLastState != Character1LightState.Value || Char2LightLastState != Character2LightState.Value)
@@ -73,7 +73,7 @@ public class LightStateManagement : MonoBehaviour {
         }
     }
 
-    IEnumerator SpawnArrows()
+    IEnumerator RestoreLightsAfterASecond()
     {
         Debug.Log("Coroutine started");
         // Waits one second; for that time toggles are ignored.
