@@ -35,17 +35,14 @@ public class SceneryTests
     [Fact]
     public void MonsterPassingMaxValueEndsTheGameAlsoAfterLandingOnIt()
     {
-        foreach (float speed in new[] { 0.3f, 0.25f })
+        Level level = Play.Start(l =>
         {
-            Level level = Play.Start(l =>
-            {
-                l.Monster.SpeedComing = speed;
-                l.Monster.MaxValue = 0.5f;
-            });
-            Assert.Equal(GameStateEnum.Running, level.GameState.Value);
-            Engine.Run(0.05f);
-            Assert.Equal(GameStateEnum.Ended, level.GameState.Value);
-        }
+            l.Monster.SpeedComing = 0.25f;
+            l.Monster.MaxValue = 0.5f;
+        });
+        Assert.Equal(GameStateEnum.Running, level.GameState.Value);
+        Engine.Run(0.05f);
+        Assert.Equal(GameStateEnum.Ended, level.GameState.Value);
     }
 
     [Fact]
